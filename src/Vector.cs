@@ -78,6 +78,16 @@ namespace PointGame
         {
             return (new lPoint(a.x - b.x, a.y - b.y));
         }
+        public static void Add(ref lPoint[] lp, lPoint p)
+        {
+            for (int i = 0; i <= lp.GetUpperBound(0); i++)
+            { lp[i] = lp[i] + p; }
+        }
+        public static void Sub(ref lPoint[] lp, lPoint p)
+        {
+            for (int i = 0; i <= lp.GetUpperBound(0); i++)
+            { lp[i] = lp[i] - p; }
+        }
 
         public override int GetHashCode()
         {
