@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using PointGame;
@@ -47,7 +48,7 @@ namespace PointGame.Tests
         public void StartShowsTheDefaultBoardAndPlayers()
         {
             var form = Start();
-            Assert.Equal(new[] { 10, 6, 60, 60 }, new[] { form.GameBoard.bWidth, form.GameBoard.bHeight, form.GameBoard.xSpace, form.GameBoard.ySpace });
+            Assert.Equal(new[] { 60, 60, 10, 6, 6, 2 }, Numbers(form.GameBoard));
             Assert.IsType<cHumanPlayer>(form.PlayerList[0]);
             Assert.IsType<cCpuPlayer1>(form.PlayerList[1]);
             Assert.Equal("0", form.Label("lblscrB"));
@@ -58,10 +59,9 @@ namespace PointGame.Tests
         public void AboutShowsTheDotsGameMessage()
         {
             var form = Start();
-            Form box = null; string text = null;
-            WithModal(() => form.Press("btnAbout"), f => { box = f; text = MessageOf(f); f.Close(); });
-            Assert.Equal("Dots Game", box.Text);
-            Assert.StartsWith("Dots Game Beta v1.0", text);
+            string[] message = Message(() => form.Press("btnAbout"));
+            Assert.Equal("Dots Game", message[0]);
+            Assert.StartsWith("Dots Game Beta v1.0", message[1]);
         }
 
         [Fact]
@@ -69,15 +69,13 @@ namespace PointGame.Tests
         {
             var form = Start();
             NewGameWithHumanFirst(form);
-            form.ClickLine(0, 0, 1, 0);
-            lVector drawn = (lVector)form.GameBoard.vList[0];
-            Assert.True(drawn.Points[0] == new lPoint(0, 0) || drawn.Points[1] == new lPoint(0, 0));
-            Assert.True(drawn.Points[0] == new lPoint(1, 0) || drawn.Points[1] == new lPoint(1, 0));
-            Assert.Equal(0, drawn.lValue);
+            form.ClickLine(TL);
+            Assert.True(Same((lVector)form.GameBoard.vList[0], TL));
+            Assert.Equal(0, Colour(form, 0));
             // The computer answered; the same line again adds nothing and the computer does not move.
             int count = form.GameBoard.vList.Count;
             Assert.Equal(2, count);
-            form.ClickLine(0, 0, 1, 0);
+            form.ClickLine(TL);
             Assert.Equal(count, form.GameBoard.vList.Count);
             // 55 px right of the top-right dot the two nearest dots are off the grid.
             Point topRight = form.GameBoard.GetPointPos(9, 0);
@@ -102,7 +100,7 @@ namespace PointGame.Tests
                 Assert.Single(form.GameBoard.vList);
                 Assert.Equal(1, Colour(form, 0));
                 cpuFirst = true;
-                ClickFreeLine(form);
+                form.ClickLine(Same((lVector)form.GameBoard.vList[0], TL) ? BL : TL);
                 Assert.Equal(0, Colour(form, 1));
             }
             Assert.True(humanFirst && cpuFirst);
@@ -145,7 +143,7 @@ namespace PointGame.Tests
         public void ALineThatClosesABoxScoresAndKeepsTheTurn()
         {
             var form = Start();
-            SetOptions(form, 3, 2, true, true);
+            SetOptions(form, Small, true, true);
             form.Press("btnNewGame");
             form.ClickLine(TL);
             int a = Colour(form, 0), b = 1 - a;
@@ -169,7 +167,7 @@ namespace PointGame.Tests
         public void TheLastLineEndsTheGameNamingTheWinner(string result)
         {
             var form = Start();
-            SetOptions(form, 3, 2, true, true);
+            SetOptions(form, Small, true, true);
             form.Press("btnNewGame");
             form.ClickLine(TL);
             int[][] rest;
@@ -177,33 +175,27 @@ namespace PointGame.Tests
             else if ((Colour(form, 0) == 0) == (result == "Blue Win")) rest = new[] { TR, BL, BR, L, R, M }; // the first mover takes both
             else rest = new[] { TR, BL, BR, M, L, R }; // the second mover takes both
             for (int i = 0; i < rest.Length - 1; i++) form.ClickLine(rest[i]);
-            Form box = null; string text = null;
-            WithModal(() => form.ClickLine(rest[rest.Length - 1]), f => { box = f; text = MessageOf(f); f.Close(); });
-            Assert.Equal("Game Over", box.Text);
-            Assert.Equal(result, text);
+            Assert.Equal(new[] { "Game Over", result }, Message(() => form.ClickLine(rest[rest.Length - 1])));
         }
 
         [Fact]
-        public void OptionsOkReplacesTheBoardAndPlayers()
+        public void OptionsOkReplacesTheBoardAndPlayersThatTheDialogThenShows()
         {
             var form = Start();
             cBoard before = form.GameBoard;
-            WithModal(() => form.Press("btnOpt"), f =>
-            {
-                var dlg = (FrmOpt)f;
-                Assert.Equal(new decimal[] { 60, 60, 10, 6, 6, 2 }, new[] { dlg.nudsx.Value, dlg.nudsy.Value, dlg.nuddx.Value, dlg.nuddy.Value, dlg.nuddr.Value, dlg.nudlw.Value });
-                Assert.True(dlg.rbBh.Checked && dlg.rbRc.Checked);
-                Assert.False(dlg.rbBc.Checked || dlg.rbRh.Checked);
-                dlg.nudsx.Value = 70; dlg.nudsy.Value = 40; dlg.nuddx.Value = 7; dlg.nuddy.Value = 3; dlg.nuddr.Value = 8; dlg.nudlw.Value = 5;
-                dlg.rbBc.Checked = true; dlg.rbRh.Checked = true;
-                dlg.AcceptButton.PerformClick();
-            });
-            cBoard b = form.GameBoard;
-            Assert.NotSame(before, b);
-            Assert.Equal(new[] { 70, 40, 7, 3, 8, 5 }, new[] { b.xSpace, b.ySpace, b.bWidth, b.bHeight, b.rDot, b.LineWidth });
+            SetOptions(form, Chosen, false, true);
+            Assert.NotSame(before, form.GameBoard);
+            Assert.Equal(Chosen, Numbers(form.GameBoard));
             Assert.IsType<cCpuPlayer1>(form.PlayerList[0]);
             Assert.IsType<cHumanPlayer>(form.PlayerList[1]);
             Assert.Equal(new[] { 40 * 2 + 6 * 70, 50 * 2 + 2 * 40 }, new[] { form.Width, form.Height });
+            WithModal(() => form.Press("btnOpt"), f =>
+            {
+                var dlg = (FrmOpt)f;
+                Assert.Equal(Chosen, Numbers(dlg));
+                Assert.Equal(new[] { false, true, true, false }, new[] { dlg.rbBh.Checked, dlg.rbBc.Checked, dlg.rbRh.Checked, dlg.rbRc.Checked });
+                dlg.CancelButton.PerformClick();
+            });
         }
 
         [Fact]
@@ -217,7 +209,7 @@ namespace PointGame.Tests
                 var dlg = (FrmOpt)f;
                 dlg.nuddx.Value = 3; dlg.rbBc.Checked = true; dlg.rbRh.Checked = true;
                 ((Button)dlg.Controls["btnDefaults"]).PerformClick();
-                Assert.Equal(new decimal[] { 50, 50, 10, 6, 6, 2 }, new[] { dlg.nudsx.Value, dlg.nudsy.Value, dlg.nuddx.Value, dlg.nuddy.Value, dlg.nuddr.Value, dlg.nudlw.Value });
+                Assert.Equal(new[] { 50, 50, 10, 6, 6, 2 }, Numbers(dlg));
                 Assert.True(dlg.rbBc.Checked && dlg.rbRh.Checked);
                 dlg.CancelButton.PerformClick();
             });
@@ -229,18 +221,11 @@ namespace PointGame.Tests
         public void ClosingSavesTheSettingsThatTheNextStartReads()
         {
             var form = Start();
-            WithModal(() => form.Press("btnOpt"), f =>
-            {
-                var dlg = (FrmOpt)f;
-                dlg.nudsx.Value = 30; dlg.nudsy.Value = 40; dlg.nuddx.Value = 4; dlg.nuddy.Value = 3; dlg.nuddr.Value = 8; dlg.nudlw.Value = 5;
-                dlg.rbBc.Checked = true; dlg.rbRh.Checked = true;
-                dlg.AcceptButton.PerformClick();
-            });
+            SetOptions(form, Chosen, false, true);
             form.Close();
             Assert.True(File.Exists("Config.xml"));
             var next = Start();
-            cBoard b = next.GameBoard;
-            Assert.Equal(new[] { 30, 40, 4, 3, 8, 5 }, new[] { b.xSpace, b.ySpace, b.bWidth, b.bHeight, b.rDot, b.LineWidth });
+            Assert.Equal(Chosen, Numbers(next.GameBoard));
             Assert.IsType<cCpuPlayer1>(next.PlayerList[0]);
             Assert.IsType<cHumanPlayer>(next.PlayerList[1]);
         }
@@ -250,7 +235,7 @@ namespace PointGame.Tests
         {
             File.WriteAllText("Config.xml", "not a config");
             var form = Start();
-            Assert.Equal(new[] { 10, 6, 60, 60, 6, 2 }, new[] { form.GameBoard.bWidth, form.GameBoard.bHeight, form.GameBoard.xSpace, form.GameBoard.ySpace, form.GameBoard.rDot, form.GameBoard.LineWidth });
+            Assert.Equal(new[] { 60, 60, 10, 6, 6, 2 }, Numbers(form.GameBoard));
             Assert.IsType<cHumanPlayer>(form.PlayerList[0]);
             Assert.IsType<cCpuPlayer1>(form.PlayerList[1]);
         }
@@ -259,7 +244,7 @@ namespace PointGame.Tests
         public void PaintDrawsBoxesDotsAndLinesInTheirColours()
         {
             var form = Start();
-            SetOptions(form, 3, 2, true, true);
+            SetOptions(form, Small, true, true);
             cBoard board = form.GameBoard;
             foreach (int[] l in new[] { TL, L, BL, M }) board.AddVector(Line(l, 0));
             foreach (int[] l in new[] { TR, BR, R }) board.AddVector(Line(l, 1));
@@ -282,6 +267,12 @@ namespace PointGame.Tests
         static readonly int[] TL = { 0, 0, 1, 0 }, TR = { 1, 0, 2, 0 }, BL = { 0, 1, 1, 1 }, BR = { 1, 1, 2, 1 },
                               L = { 0, 0, 0, 1 }, M = { 1, 0, 1, 1 }, R = { 2, 0, 2, 1 };
 
+        // Dot spacing x and y, dot counts x and y, dot radius and line width, as the Options dialog lists them.
+        static readonly int[] Small = { 60, 60, 3, 2, 6, 2 }, Chosen = { 70, 40, 7, 3, 8, 5 };
+
+        static int[] Numbers(cBoard b) { return new[] { b.xSpace, b.ySpace, b.bWidth, b.bHeight, b.rDot, b.LineWidth }; }
+        static int[] Numbers(FrmOpt d) { return new[] { d.nudsx, d.nudsy, d.nuddx, d.nuddy, d.nuddr, d.nudlw }.Select(n => (int)n.Value).ToArray(); }
+
         static lVector Line(int[] l, int colour) { return new lVector(new lPoint(l[0], l[1]), new lPoint(l[2], l[3]), colour); }
         static bool Same(lVector v, int[] l) { return lVector.Equals(v, Line(l, 0)); }
         static int Colour(TestForm form, int i) { return ((lVector)form.GameBoard.vList[i]).lValue; }
@@ -299,28 +290,19 @@ namespace PointGame.Tests
         // On a board of 3 by 2 dots with Blue human and Red the computer, Blue gives the left box a third side.
         static void LetTheComputerCloseTheLeftBox(TestForm form)
         {
-            SetOptions(form, 3, 2, true, false);
+            SetOptions(form, Small, true, false);
             NewGameWithHumanFirst(form);
             foreach (int[] l in new[] { TL, BL }) form.GameBoard.AddVector(Line(l, 0));
             form.ClickLine(L);
         }
 
-        static void ClickFreeLine(TestForm form)
-        {
-            for (int x = 0; x < form.GameBoard.bWidth - 1; x++)
-            {
-                if (form.GameBoard.vList.Contains(Line(new[] { x, 0, x + 1, 0 }, 0))) continue;
-                form.ClickLine(x, 0, x + 1, 0);
-                return;
-            }
-        }
-
-        static void SetOptions(TestForm form, int dotsX, int dotsY, bool blueHuman, bool redHuman)
+        static void SetOptions(TestForm form, int[] numbers, bool blueHuman, bool redHuman)
         {
             WithModal(() => form.Press("btnOpt"), f =>
             {
                 var dlg = (FrmOpt)f;
-                dlg.nuddx.Value = dotsX; dlg.nuddy.Value = dotsY;
+                var fields = new[] { dlg.nudsx, dlg.nudsy, dlg.nuddx, dlg.nuddy, dlg.nuddr, dlg.nudlw };
+                for (int i = 0; i < fields.Length; i++) fields[i].Value = numbers[i];
                 (blueHuman ? dlg.rbBh : dlg.rbBc).Checked = true;
                 (redHuman ? dlg.rbRh : dlg.rbRc).Checked = true;
                 dlg.AcceptButton.PerformClick();
@@ -357,9 +339,17 @@ namespace PointGame.Tests
             if (error != null) throw new Exception("in the modal window", error);
         }
 
-        static string MessageOf(Form box)
+        // The caption and the text of the message box that action shows (Mono keeps the text in msgbox_text).
+        static string[] Message(Action action)
         {
-            return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+            string[] message = null;
+            WithModal(action, box =>
+            {
+                message = new[] { box.Text, (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box) };
+                box.Close();
+            });
+            Assert.NotNull(message);
+            return message;
         }
     }
 
@@ -368,12 +358,11 @@ namespace PointGame.Tests
     {
         public void ClickAt(int x, int y) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0)); }
         // Clicks 2 px below and right of the middle of the line between two dots.
-        public void ClickLine(int ax, int ay, int bx, int by)
+        public void ClickLine(int[] l)
         {
-            Point a = GameBoard.GetPointPos(ax, ay), b = GameBoard.GetPointPos(bx, by);
+            Point a = GameBoard.GetPointPos(l[0], l[1]), b = GameBoard.GetPointPos(l[2], l[3]);
             ClickAt((a.X + b.X) / 2 + 2, (a.Y + b.Y) / 2 + 2);
         }
-        public void ClickLine(int[] l) { ClickLine(l[0], l[1], l[2], l[3]); }
         public void PaintTo(Graphics g) { OnPaint(new PaintEventArgs(g, ClientRectangle)); }
         public void Press(string button) { ((Button)Controls[button]).PerformClick(); }
         public string Label(string name) { return Controls[name].Text; }
