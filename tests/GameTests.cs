@@ -24,14 +24,11 @@ namespace PointGame.Tests
             File.Delete("Config.xml");
             watchdog.Tick += delegate
             {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (!f.Modal) continue;
-                    if (f != seen) { seen = f; return; }
-                    stray = f.Text;
-                    f.Close();
-                    return;
-                }
+                Form f = OpenModal();
+                if (f == null) return;
+                if (f != seen) { seen = f; return; }
+                stray = f.Text;
+                f.Close();
             };
             watchdog.Start();
         }
@@ -111,18 +108,18 @@ namespace PointGame.Tests
         {
             ICpuPlayer cpu = new cCpuPlayer1("Cpu", 1);
             var board = new cBoard(3, 2);
-            foreach (int[] l in new[] { TL, BL, L }) board.AddVector(Line(l, 0));
+            Draw(board, 0, TL, BL, L);
             Assert.True(Same(cpu.Play(board), M));
             board.Clear();
             // The left box has two sides: L and M would give it a third, while TR, BR and R are safe.
-            foreach (int[] l in new[] { TL, BL }) board.AddVector(Line(l, 0));
+            Draw(board, 0, TL, BL);
             for (int i = 0; i < 10; i++)
             {
                 lVector move = cpu.Play(board);
                 Assert.True(Same(move, TR) || Same(move, BR) || Same(move, R));
                 Assert.Equal(1, move.lValue);
             }
-            foreach (int[] l in new[] { L, M, TR, BR, R }) board.AddVector(Line(l, 0));
+            Draw(board, 0, L, M, TR, BR, R);
             Assert.Null(cpu.Play(board));
         }
 
@@ -246,8 +243,8 @@ namespace PointGame.Tests
             var form = Start();
             SetOptions(form, Small, true, true);
             cBoard board = form.GameBoard;
-            foreach (int[] l in new[] { TL, L, BL, M }) board.AddVector(Line(l, 0));
-            foreach (int[] l in new[] { TR, BR, R }) board.AddVector(Line(l, 1));
+            Draw(board, 0, TL, L, BL, M);
+            Draw(board, 1, TR, BR, R);
             using (var bmp = new Bitmap(form.ClientSize.Width, form.ClientSize.Height))
             {
                 using (Graphics g = Graphics.FromImage(bmp)) form.PaintTo(g);
@@ -274,6 +271,7 @@ namespace PointGame.Tests
         static int[] Numbers(FrmOpt d) { return new[] { d.nudsx, d.nudsy, d.nuddx, d.nuddy, d.nuddr, d.nudlw }.Select(n => (int)n.Value).ToArray(); }
 
         static lVector Line(int[] l, int colour) { return new lVector(new lPoint(l[0], l[1]), new lPoint(l[2], l[3]), colour); }
+        static void Draw(cBoard board, int colour, params int[][] lines) { foreach (int[] l in lines) board.AddVector(Line(l, colour)); }
         static bool Same(lVector v, int[] l) { return lVector.Equals(v, Line(l, 0)); }
         static int Colour(TestForm form, int i) { return ((lVector)form.GameBoard.vList[i]).lValue; }
 
@@ -292,7 +290,7 @@ namespace PointGame.Tests
         {
             SetOptions(form, Small, true, false);
             NewGameWithHumanFirst(form);
-            foreach (int[] l in new[] { TL, BL }) form.GameBoard.AddVector(Line(l, 0));
+            Draw(form.GameBoard, 0, TL, BL);
             form.ClickLine(L);
         }
 
@@ -317,6 +315,8 @@ namespace PointGame.Tests
             return form;
         }
 
+        static Form OpenModal() { return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal); }
+
         // Runs action and hands the first modal window that it opens to answer, which closes it.
         static void WithModal(Action action, Action<Form> answer)
         {
@@ -324,14 +324,11 @@ namespace PointGame.Tests
             var timer = new Timer { Interval = 50 };
             timer.Tick += delegate
             {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (!f.Modal) continue;
-                    timer.Stop();
-                    try { answer(f); }
-                    catch (Exception e) { error = e; f.Close(); }
-                    return;
-                }
+                Form f = OpenModal();
+                if (f == null) return;
+                timer.Stop();
+                try { answer(f); }
+                catch (Exception e) { error = e; f.Close(); }
             };
             timer.Start();
             try { action(); }
