@@ -27,6 +27,9 @@ namespace PointGame
 		
 		private int				nTurn;
 		private bool			HumanAccess;
+		// Changes with each New Game, Options Ok and closing, so the computer loop of an earlier
+		// game stops.
+		private int				nGame;
 
 		/// <summary>
 		/// Required designer variable.
@@ -238,6 +241,7 @@ namespace PointGame
 		private void Play(lVector pV)
 		{
 			bool	rtn;
+			int		game	=	nGame;
 			if(PlayerList[nTurn] is cHumanPlayer)
 			{
 				// A line already drawn is ignored without passing the turn.
@@ -287,6 +291,8 @@ namespace PointGame
 				while(played)
 				{
 					Sleep(300);
+					// New Game, Options Ok or closing, run while Sleep pumped messages, ended this game.
+					if(game != nGame) return;
 					lVector vv	=	cpu.Play(GameBoard);
 					if(vv != null)
 						played	=	GameBoard.AddVector(vv);
@@ -303,6 +309,7 @@ namespace PointGame
 
 		private void btnNewGame_Click(object sender, System.EventArgs e)
 		{
+			nGame++;
 			ScoreBoard[0].Text			=	ScoreBoard[1].Text	=			"0";						
 			GameBoard.Clear();
 			Refresh();
@@ -342,6 +349,7 @@ namespace PointGame
 
 		private void frmMain_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
+			nGame++;
 			UpdateConfigs();
 			Configs.SaveConfig();
 		}
@@ -391,6 +399,7 @@ namespace PointGame
 			{
 				// Replaces the board with a new empty one, dropping any game in progress. The
 				// scores and turn are not reset here.
+				nGame++;
 				GameBoard	=	new cBoard((int)dlg.nuddx.Value, 
 											(int)dlg.nuddy.Value, 
 											40, 

@@ -103,6 +103,35 @@ namespace PointGame.Tests
             Assert.True(humanFirst && cpuFirst);
         }
 
+        // With the computer on both sides one press plays a whole game; a New Game, an Options Ok
+        // or closing in the middle of it ends that game, and only a new game's end is shown.
+        [Theory]
+        [InlineData("btnNewGame", 1)]
+        [InlineData("btnOpt", 0)]
+        [InlineData("close", 0)]
+        public void NewGameOptionsOrClosingStopTheComputersGameUnderWay(string step, int gameOvers)
+        {
+            var form = Start();
+            SetOptions(form, Small, false, false);
+            int shown = 0;
+            var boxes = new Timer { Interval = 50 };
+            boxes.Tick += delegate { Form f = OpenModal(); if (f == null || f is FrmOpt) return; shown++; f.Close(); };
+            var midGame = new Timer { Interval = 400 };
+            midGame.Tick += delegate
+            {
+                midGame.Stop();
+                if (step == "btnOpt") SetOptions(form, Small, false, false);
+                else if (step == "btnNewGame") form.Press(step);
+                else form.Close();
+            };
+            boxes.Start();
+            midGame.Start();
+            try { form.Press("btnNewGame"); }
+            finally { boxes.Dispose(); }
+            Assert.Equal(gameOvers, shown);
+            if (step == "btnOpt") Assert.Empty(form.GameBoard.vList);
+        }
+
         [Fact]
         public void TheComputerTakesABoxAndOtherwiseGivesNoneAway()
         {
