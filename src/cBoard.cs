@@ -181,6 +181,7 @@ namespace PointGame
             // Final Draw
             Graph.CompositingQuality =CompositingQuality.HighQuality ;
             Graph.DrawImage(lBoard, ofWidth - 10, ofHeight - 10);
+            lBoard.Dispose();
         }
 
         public Point GetPointPos(int x, int y)

@@ -33,17 +33,18 @@ namespace PointGame
 
             if(File.Exists(fname))
             {
+                Stream stream = null;
                 try
                 {
                     IFormatter formatter;
-                    Stream stream = File.OpenRead(fname);
+                    stream = File.OpenRead(fname);
                     formatter = new SoapFormatter();
             
                     cPropertyBag PropBag = (cPropertyBag) formatter.Deserialize(stream);
                     stream.Close();
                     return (PropBag);
                 }
-                catch{return(new cPropertyBag());}
+                catch{if(stream != null) stream.Close(); return(new cPropertyBag());}
             }
             else
             { return (new cPropertyBag());
@@ -52,17 +53,18 @@ namespace PointGame
 
         public void SaveConfig()
         {
+            Stream stream = null;
             try
             {
                 IFormatter formatter;
-                Stream stream = File.Create("Config.xml");
+                stream = File.Create("Config.xml");
                 formatter = new SoapFormatter();
 
                 formatter.Serialize(stream, this);
                 stream.Close();
             }
             catch
-            { MessageBox.Show("Error saving Config file", "Dots Game", MessageBoxButtons.OK, MessageBoxIcon.Warning); }
+            { if(stream != null) stream.Close(); MessageBox.Show("Error saving Config file", "Dots Game", MessageBoxButtons.OK, MessageBoxIcon.Warning); }
         }
 
         public int BxSpace
