@@ -40,10 +40,10 @@ namespace PointGame
             set
             {
                 lLineWidth = value;
-                pList[0].Width = (float)lLineWidth;
-                pList[1].Width = (float)lLineWidth;
-                dpList[0].Width = (float)lLineWidth;
-                dpList[1].Width = (float)lLineWidth;
+                pList[0].Width = lLineWidth;
+                pList[1].Width = lLineWidth;
+                dpList[0].Width = lLineWidth;
+                dpList[1].Width = lLineWidth;
             }
         }
         public int curVectorsNum

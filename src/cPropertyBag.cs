@@ -69,43 +69,43 @@ namespace PointGame
 
         public int BxSpace
         {
-            set { prop["BxSpace"] = (int)value; }
+            set { prop["BxSpace"] = value; }
             get { return ((int)prop["BxSpace"]); }
         }
         public int BySpace
         {
-            set { prop["BySpace"] = (int)value; }
+            set { prop["BySpace"] = value; }
             get { return ((int)prop["BySpace"]); }
         }
         public int BnX
         {
-            set { prop["BnX"] = (int)value; }
+            set { prop["BnX"] = value; }
             get { return ((int)prop["BnX"]); }
         }
         public int BnY
         {
-            set { prop["BnY"] = (int)value; }
+            set { prop["BnY"] = value; }
             get { return ((int)prop["BnY"]); }
         }
         public int BDotR
         {
-            set { prop["BDotR"] = (int)value; }
+            set { prop["BDotR"] = value; }
             get { return ((int)prop["BDotR"]); }
         }
         public int BLineW
         {
-            set { prop["BLineW"] = (int)value; }
+            set { prop["BLineW"] = value; }
             get { return ((int)prop["BLineW"]); }
         }
 
         public int Player0
         {
-            set { prop["Player0"] = (int)value; }
+            set { prop["Player0"] = value; }
             get { return ((int)prop["Player0"]); }
         }       
         public int Player1
         {
-            set { prop["Player1"] = (int)value; }
+            set { prop["Player1"] = value; }
             get { return ((int)prop["Player1"]); }
         }
 
