@@ -128,9 +128,8 @@ namespace PointGame
             PointList pl=new PointList();
             int v=0;
            
-            sVector cVector=ri;
-            int x = cVector.x;
-            int y = cVector.y;
+            int x = ri.x;
+            int y = ri.y;
              
             sqr.GetEqual(ri);
             
@@ -162,8 +161,7 @@ namespace PointGame
 
         private lVector[] GetPlayableVectors(cBoard gB)
         {
-            int n = gB.notPlayedVectors;
-            VectorList vl=new VectorList(n);
+            VectorList vl=new VectorList(gB.notPlayedVectors);
             
             // Vertical line vectors
             for (int y = 0; y < gB.bHeight - 1; y++)

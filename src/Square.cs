@@ -177,7 +177,7 @@ namespace PointGame
         public void FillgsB(cBoard gB)
         {
             int bord_Width = gB.bWidth - 2;
-            int bord_Height = gB.bHeight - 2; ;
+            int bord_Height = gB.bHeight - 2;
             foreach (lVector lv in gB.vList)
             {
                 if (lv.Points[0].x == lv.Points[1].x) //vertical 

@@ -206,9 +206,7 @@ namespace PointGame
 		private void frmMain_MouseDown(object sender, MouseEventArgs e)
 		{
 			if(!HumanAccess) return;		
-			int		x		=	e.X;
-			int		y		=	e.Y;
-			lPoint	pMouse	=	new lPoint(x, y);
+			lPoint	pMouse	=	new lPoint(e.X, e.Y);
 			// The four corners of the grid cell under the click: ap[0] is the cell's dot, ap[1] is
 			// one row down, ap[2] is one column right and ap[3] is diagonal.
 			lPoint[] ap	=	new lPoint[4]{new lPoint(), new lPoint(), new lPoint(), new lPoint()};
