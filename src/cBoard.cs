@@ -131,28 +131,27 @@ namespace PointGame
         {
             // caching Graphics (windows forms)
             Bitmap lBoard = new Bitmap(bWidth * xSpace + 20, bHeight * ySpace + 20, Graph);
-            Graphics Graphics = Graphics.FromImage(lBoard);
-            Graphics.Clear(Color.White);
+            Graphics g = Graphics.FromImage(lBoard);
+            g.Clear(Color.White);
 
-            Graphics.TranslateTransform(10, 10, MatrixOrder.Append);
-            Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            g.TranslateTransform(10, 10, MatrixOrder.Append);
+            g.SmoothingMode = SmoothingMode.AntiAlias;
 
             // Draw Squares
             foreach (sVector sV in sList)
             {
                 Point pt = GetPointPos(sV.x, sV.y);
-                Graphics.FillRectangle(bList[sV.l], pt.X - ofWidth, pt.Y - ofHeight, xSpace, ySpace);
+                g.FillRectangle(bList[sV.l], pt.X - ofWidth, pt.Y - ofHeight, xSpace, ySpace);
             }
 
             // Draw Dots
             int xx, yy;
-            int wd = rDot;
             int wd2 = rDot/2;
             for (xx = 0; xx < bWidth; xx++)
             {
                 for (yy = 0; yy < bHeight; yy++)
                 {
-                    Graphics.FillEllipse(Brushes.Black, (xx * xSpace)-wd2, (yy * ySpace)-wd2, wd, wd);
+                    g.FillEllipse(Brushes.Black, (xx * xSpace)-wd2, (yy * ySpace)-wd2, rDot, rDot);
                 }
             }
             // Draw Vectors
@@ -163,7 +162,7 @@ namespace PointGame
                 A.Offset(-ofWidth, -ofHeight);
                 B.Offset(-ofWidth, -ofHeight);
 
-                Graphics.DrawLine(pList[lV.lValue], A, B);
+                g.DrawLine(pList[lV.lValue], A, B);
           
             }
 
@@ -174,10 +173,10 @@ namespace PointGame
                 Point B = GetPointPos(lV.Points[1]);
                 A.Offset(-ofWidth, -ofHeight);
                 B.Offset(-ofWidth, -ofHeight);
-                Graphics.DrawLine(dpList[lV.lValue],A,B);
+                g.DrawLine(dpList[lV.lValue],A,B);
             }
 
-            Graphics.Dispose();
+            g.Dispose();
             // Final Draw
             Graph.CompositingQuality =CompositingQuality.HighQuality ;
             Graph.DrawImage(lBoard, ofWidth - 10, ofHeight - 10);
