@@ -156,11 +156,11 @@ namespace PointGame
         {
 
         }
-        public bool Contains(sVector lv)
+        public bool Contains(sVector sv)
         {
             foreach(sVector v in this)
             {
-                if (sVector.Equals(lv, v))
+                if (sVector.Equals(sv, v))
                 {
                     return (true);
                 }
